@@ -1,0 +1,80 @@
+using System;
+using System.IO;
+using System.Net;
+using System.IO.Compression;
+using System.Diagnostics;
+
+namespace WinSeediForms {
+    class AutoDownloadSetup {
+        public const string emulatorsDir = "emulators\\";
+        private const string mednafenURL = "https://mednafen.github.io/releases/files/";
+        private const string mednafenFileName64 = "mednafen-1.21.3-win64";
+        private const string mednafenFileName32 = "mednafen-1.21.3-win32";
+        public static string mednafenFileName =
+          Environment.Is64BitOperatingSystem ? "mednafen-1.21.3-win64" : "mednafen-1.21.3-win32";
+        private const string mednafenFileExt = ".zip";
+        private const string mednafenProgramExe = "mednafen.exe";
+
+        private const string mameURL =
+          "https://github.com/mamedev/mame/releases/download/mame0201/";
+
+        private const string mameFileName64 = "mame0201b_64bit";
+        private const string mameFileName32 = "mame0201b_32bit";
+        public static string mameFileName = Environment.Is64BitOperatingSystem ? "mame0201b_64bit" : "mame0201b_32bit";
+        private const string mameFileExt = ".exe";
+        private const string mameProgramExe64 = "mame64.exe";
+        private const string mameProgramExe32 = "mame.exe";
+        private static string mameProgramExe = Environment.Is64BitOperatingSystem ? "mame64.exe" : "mame.exe";
+
+        public void Download() {
+            Directory.CreateDirectory(emulatorsDir);
+            WebClient webclient = new WebClient();
+            SeediLog.d("downloading emulators");
+            webclient.DownloadFile(mednafenURL + mednafenFileName + mednafenFileExt, emulatorsDir + mednafenFileName + mednafenFileExt);
+            webclient.DownloadFile(mameURL + mameFileName + mameFileExt, emulatorsDir + mameFileName + mameFileExt);
+            SeediLog.d("downloading finished");
+        }
+
+        public void Extract() {
+            SeediLog.d("extracting emulators");
+            try
+            {
+                ZipFile.ExtractToDirectory(emulatorsDir + mednafenFileName + mednafenFileExt, emulatorsDir + mednafenFileName);
+            } catch (Exception) {
+            }
+
+            Process proc = new Process() ;
+            ProcessStartInfo procStart = new ProcessStartInfo();
+            procStart.FileName = "cmd.exe";
+            procStart.Arguments = String.Format("/S /C \" {0} -o\".\\{1}\" -y\"", emulatorsDir + mameFileName + mameFileExt, emulatorsDir + mameFileName);
+            procStart.WindowStyle = ProcessWindowStyle.Hidden;
+            proc.StartInfo = procStart;
+            proc.Start();
+            proc.WaitForExit();
+            SeediLog.d("extraction finished");
+        }
+
+        public void SetEmulatorPaths() {
+            Properties.AutoLaunchSettings.Default.PlayStationCommand =
+              emulatorsDir + mednafenFileName + "\\mednafen.exe";
+            Properties.AutoLaunchSettings.Default.TG16Command =
+              emulatorsDir + mednafenFileName + "\\mednafen.exe";
+            Properties.AutoLaunchSettings.Default.SaturnCommand =
+              emulatorsDir + mednafenFileName + "\\mednafen.exe";
+            Properties.AutoLaunchSettings.Default.PCFXCommand =
+              emulatorsDir + mednafenFileName + "\\mednafen.exe";
+            Properties.AutoLaunchSettings.Default.NeoGeoCDCommand = emulatorsDir + mameFileName + "\\" + mameProgramExe + " neocdz -rompath emulators\\" + mameFileName + "\\roms -cdrm";
+            Properties.AutoLaunchSettings.Default.PhilipsCDiCommand = emulatorsDir + mameFileName + "\\" + mameProgramExe + " cdimono1 -rompath emulators\\" + mameFileName + "\\roms -cdrm";
+            Properties.AutoLaunchSettings.Default.SegaCDCommand = emulatorsDir + mameFileName + "\\" + mameProgramExe + " segacd -rompath emulators\\" + mameFileName + "\\roms -cdrm";
+            Properties.AutoLaunchSettings.Default.MegaCD_E_RegionOverrideCommand = emulatorsDir + mameFileName + "\\" + mameProgramExe + " megacd -rompath emulators\\" + mameFileName + "\\roms -cdrm";
+            Properties.AutoLaunchSettings.Default.MegaCD_J_RegionOverrideCommand = emulatorsDir + mameFileName + "\\" + mameProgramExe + " megacdj -rompath emulators\\" + mameFileName + "\\roms -cdrm";
+
+            Properties.AutoLaunchSettings.Default.SNESCommand =
+              emulatorsDir + mednafenFileName + "\\mednafen.exe";
+            Properties.AutoLaunchSettings.Default.GenesisCommand =
+              emulatorsDir + mednafenFileName + "\\mednafen.exe";
+
+            Properties.AutoLaunchSettings.Default.Save();
+        }
+    }
+}
