@@ -7,16 +7,12 @@ using System.Diagnostics;
 namespace WinSeediForms {
     class AutoDownloadSetup {
         public const string emulatorsDir = "emulators\\";
-        private const string mednafenURL = "https://mednafen.github.io/releases/files/";
         private const string mednafenFileName64 = "mednafen-1.21.3-win64";
         private const string mednafenFileName32 = "mednafen-1.21.3-win32";
         public static string mednafenFileName =
           Environment.Is64BitOperatingSystem ? "mednafen-1.21.3-win64" : "mednafen-1.21.3-win32";
         private const string mednafenFileExt = ".zip";
         private const string mednafenProgramExe = "mednafen.exe";
-
-        private const string mameURL =
-          "https://github.com/mamedev/mame/releases/download/mame0201/";
 
         private const string mameFileName64 = "mame0201b_64bit";
         private const string mameFileName32 = "mame0201b_32bit";
@@ -30,8 +26,8 @@ namespace WinSeediForms {
             Directory.CreateDirectory(emulatorsDir);
             WebClient webclient = new WebClient();
             SeediLog.d("downloading emulators");
-            webclient.DownloadFile(mednafenURL + mednafenFileName + mednafenFileExt, emulatorsDir + mednafenFileName + mednafenFileExt);
-            webclient.DownloadFile(mameURL + mameFileName + mameFileExt, emulatorsDir + mameFileName + mameFileExt);
+            webclient.DownloadFile(Properties.Settings.Default.MednafenURL + mednafenFileName + mednafenFileExt, emulatorsDir + mednafenFileName + mednafenFileExt);
+            webclient.DownloadFile(Properties.Settings.Default.MameURL + mameFileName + mameFileExt, emulatorsDir + mameFileName + mameFileExt);
             SeediLog.d("downloading finished");
         }
 

@@ -28,6 +28,8 @@ namespace WinSeediForms {
                 SeediLog.i("Starting Auto-setup");
                 WaitForm form = new WaitForm();
                 form.Show();
+                // The set-up below blocks this thread, so let the wait window paint first.
+                Application.DoEvents();
 
                 AutoDownloadSetup setup = new AutoDownloadSetup();
                 setup.Download();

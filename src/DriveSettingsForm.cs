@@ -34,6 +34,8 @@ namespace WinSeediForms
             {
                 // strip off ':' & '\' from name
                 var index = drive.Name[0] - 65;
+                // A mount point such as "/" names no drive letter.
+                if (index < 0 || index >= unusedLetters.Length) continue;
                 unusedLetters[index] = true;
             }
 

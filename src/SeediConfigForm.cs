@@ -372,8 +372,12 @@ namespace WinSeediForms
         }
 
         private void ConfigureSeediToolStripMenuItem_Click(object sender, EventArgs e) {
+            // Mono's Show() re-applies the minimised state, and Form1_Resize would hide the
+            // window again, so it is left out until the window is Normal.
+            Resize -= Form1_Resize;
             Show();
             WindowState = FormWindowState.Normal;
+            Resize += Form1_Resize;
         }
 
         private void ExitSeediToolStripMenuItem_Click(object sender, EventArgs e) {
@@ -395,8 +399,12 @@ namespace WinSeediForms
         }
 
         private void notifyIcon_MouseDoubleClick(object sender, MouseEventArgs e) {
+            // Mono's Show() re-applies the minimised state, and Form1_Resize would hide the
+            // window again, so it is left out until the window is Normal.
+            Resize -= Form1_Resize;
             Show();
             WindowState = FormWindowState.Normal;
+            Resize += Form1_Resize;
         }
 
         private void OnApplicationExit(object sender, EventArgs e) {
