@@ -36,6 +36,8 @@ namespace WinSeediForms {
                 setup.Extract();
                 setup.SetEmulatorPaths();
                 this.propertyGrid1.SelectedObject = Properties.AutoLaunchSettings.Default;
+                // Mono's grid keeps showing the old values when the same object is selected again.
+                this.propertyGrid1.Refresh();
                 form.Close();
             }
 
