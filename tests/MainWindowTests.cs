@@ -72,8 +72,7 @@ namespace WinSeediForms.Tests
             {
                 Marshal.StructureToPtr(volume, lParam, false);
                 Message m = Message.Create(form.Handle, 0x0219, (IntPtr)arrivalOrRemoval, lParam);
-                typeof(SeediConfigForm).GetMethod("WndProc", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
-                    .Invoke(form, new object[] { m });
+                Ui.Call(form, "WndProc", m);
             }
             finally
             {
