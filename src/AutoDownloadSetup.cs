@@ -24,10 +24,11 @@ namespace WinSeediForms {
 
         public void Download() {
             Directory.CreateDirectory(emulatorsDir);
-            WebClient webclient = new WebClient();
-            SeediLog.d("downloading emulators");
-            webclient.DownloadFile(Properties.Settings.Default.MednafenURL + mednafenFileName + mednafenFileExt, emulatorsDir + mednafenFileName + mednafenFileExt);
-            webclient.DownloadFile(Properties.Settings.Default.MameURL + mameFileName + mameFileExt, emulatorsDir + mameFileName + mameFileExt);
+            using (WebClient webclient = new WebClient()) {
+                SeediLog.d("downloading emulators");
+                webclient.DownloadFile(Properties.Settings.Default.MednafenURL + mednafenFileName + mednafenFileExt, emulatorsDir + mednafenFileName + mednafenFileExt);
+                webclient.DownloadFile(Properties.Settings.Default.MameURL + mameFileName + mameFileExt, emulatorsDir + mameFileName + mameFileExt);
+            }
             SeediLog.d("downloading finished");
         }
 
@@ -39,14 +40,15 @@ namespace WinSeediForms {
             } catch (Exception) {
             }
 
-            Process proc = new Process() ;
-            ProcessStartInfo procStart = new ProcessStartInfo();
-            procStart.FileName = "cmd.exe";
-            procStart.Arguments = String.Format("/S /C \" {0} -o\".\\{1}\" -y\"", emulatorsDir + mameFileName + mameFileExt, emulatorsDir + mameFileName);
-            procStart.WindowStyle = ProcessWindowStyle.Hidden;
-            proc.StartInfo = procStart;
-            proc.Start();
-            proc.WaitForExit();
+            using (Process proc = new Process()) {
+                ProcessStartInfo procStart = new ProcessStartInfo();
+                procStart.FileName = "cmd.exe";
+                procStart.Arguments = String.Format("/S /C \" {0} -o\".\\{1}\" -y\"", emulatorsDir + mameFileName + mameFileExt, emulatorsDir + mameFileName);
+                procStart.WindowStyle = ProcessWindowStyle.Hidden;
+                proc.StartInfo = procStart;
+                proc.Start();
+                proc.WaitForExit();
+            }
             SeediLog.d("extraction finished");
         }
 

@@ -1,4 +1,5 @@
 using System;
+using System.Threading.Tasks;
 using System.Windows.Forms;
 
 namespace WinSeediForms {
@@ -21,24 +22,36 @@ namespace WinSeediForms {
             Properties.AutoLaunchSettings.Default.Save();
         }
 
-        private void EmulatorOptionsAutoSetupButton_Click(object sender, EventArgs e) {
+        private async void EmulatorOptionsAutoSetupButton_Click(object sender, EventArgs e) {
             if (MessageBox.Show("This will download recommended emulators for you and set their paths!\r\n" +
               "The following emulators will be downloaded, only continue if you agree to their terms:\r\n" +
               "-Mednafen\r\n-MAME\r\n", "Auto-Setup", MessageBoxButtons.OKCancel) == DialogResult.OK) {
                 SeediLog.i("Starting Auto-setup");
                 WaitForm form = new WaitForm();
                 form.Show();
-                // The set-up below blocks this thread, so let the wait window paint first.
-                Application.DoEvents();
+                // Downloading and extracting run off the UI thread, so the windows keep painting;
+                // this one takes no input meanwhile, as when the set-up blocked it.
+                Enabled = false;
 
                 AutoDownloadSetup setup = new AutoDownloadSetup();
-                setup.Download();
-                setup.Extract();
-                setup.SetEmulatorPaths();
-                this.propertyGrid1.SelectedObject = Properties.AutoLaunchSettings.Default;
-                // Mono's grid keeps showing the old values when the same object is selected again.
-                this.propertyGrid1.Refresh();
+                string failure = null;
+                try {
+                    await Task.Factory.StartNew(() => {
+                        setup.Download();
+                        setup.Extract();
+                    });
+                    setup.SetEmulatorPaths();
+                    this.propertyGrid1.SelectedObject = Properties.AutoLaunchSettings.Default;
+                    // Mono's grid keeps showing the old values when the same object is selected again.
+                    this.propertyGrid1.Refresh();
+                } catch (Exception ex) {
+                    failure = ex.Message;
+                }
+                Enabled = true;
                 form.Close();
+                if (failure != null) {
+                    MessageBox.Show("Auto-Setup failed: " + failure, "Auto-Setup failed");
+                }
             }
 
         }

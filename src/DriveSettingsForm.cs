@@ -194,7 +194,7 @@ namespace WinSeediForms
 
             info.WindowStyle = System.Diagnostics.ProcessWindowStyle.Hidden;
             info.FileName = SeediConfigForm.SdparmPath;
-            info.Arguments = string.Format("{0} -command=speed={1}",
+            info.Arguments = string.Format("{0} --command=speed={1}",
                 Settings.Default.PhysicalDriveLetter, drivespeed);
             p.StartInfo = info;
             p.Start();

@@ -207,14 +207,19 @@ namespace WinSeediForms
 
         /// <summary>
         /// The kills run on background tasks, so this returns before the processes are gone.
-        /// OnApplicationExit sleeps afterwards for that reason.
+        /// OnApplicationExit sleeps afterwards for that reason. The processes are forgotten, so a
+        /// later teardown cannot reach their pids once another process has them.
         /// </summary>
         private void SeediTearDown() {
             if(SeedifsProcess != null) {                
-                Task.Factory.StartNew(() => KillProcessAndChildren(SeedifsProcess.Id));
+                int seedifsPid = SeedifsProcess.Id;
+                Task.Factory.StartNew(() => KillProcessAndChildren(seedifsPid));
+                SeedifsProcess = null;
             }
             if(EmulatorProcess != null) {
-                Task.Factory.StartNew(() => KillProcessAndChildren(EmulatorProcess.Id));
+                int emulatorPid = EmulatorProcess.Id;
+                Task.Factory.StartNew(() => KillProcessAndChildren(emulatorPid));
+                EmulatorProcess = null;
             }
         }
 
@@ -302,9 +307,11 @@ namespace WinSeediForms
                 // e.g. /S /C "cmd.exe" seems to have some rendering issues of sorts, the quotes get lost with /S i believe.
                 startInfo.Arguments = String.Format("/S /C \"{0}\"", emuPath.Replace("NOSEEDICUE", ""));
                 // With NOSEEDICUE the emulator gets no image path, so the mount process is killed
-                // right after launch.
+                // right after launch, and forgotten as in SeediTearDown.
                 if (SeedifsProcess != null) { // if we want to skip the cue, we know we don't need the seeditd anymore                
-                    Task.Factory.StartNew(() => KillProcessAndChildren(SeedifsProcess.Id));
+                    int seedifsPid = SeedifsProcess.Id;
+                    Task.Factory.StartNew(() => KillProcessAndChildren(seedifsPid));
+                    SeedifsProcess = null;
                 }
             } else if(emuPath.Contains("SEEDICUE")) {
                 // SEEDICUE marks where the image path goes, e.g. "emu.exe -cd SEEDICUE" with
@@ -361,14 +368,15 @@ namespace WinSeediForms
 
         private void EjectButton_Click(object sender, EventArgs e) {
             SeediLog.i("Ejecting");
-            Process sdparmProcess = new Process();
-            ProcessStartInfo startInfo = new ProcessStartInfo();
-            startInfo.WindowStyle = ProcessWindowStyle.Hidden;
-            startInfo.FileName = SdparmPath;
-            // The eject goes to the physical drive, not the virtual mount.
-            startInfo.Arguments = String.Format("\"{0}\" --command=eject", Properties.Settings.Default.PhysicalDriveLetter);
-            sdparmProcess.StartInfo = startInfo;
-            sdparmProcess.Start();
+            using (Process sdparmProcess = new Process()) {
+                ProcessStartInfo startInfo = new ProcessStartInfo();
+                startInfo.WindowStyle = ProcessWindowStyle.Hidden;
+                startInfo.FileName = SdparmPath;
+                // The eject goes to the physical drive, not the virtual mount.
+                startInfo.Arguments = String.Format("\"{0}\" --command=eject", Properties.Settings.Default.PhysicalDriveLetter);
+                sdparmProcess.StartInfo = startInfo;
+                sdparmProcess.Start();
+            }
         }
 
         private void ConfigureSeediToolStripMenuItem_Click(object sender, EventArgs e) {
@@ -488,7 +496,9 @@ namespace WinSeediForms
             // Retrode launches skip region overrides and use the base command for the type only.
             if (EmulatorPathLookup.ContainsKey(analysisResult.Item1) && AutoLaunchSettings.Default.AutoLaunchEnabled) {
                 string emuPath = EmulatorPathLookup[analysisResult.Item1];                
-                LaunchEmu(emuPath, analysisResult.Item2);
+                // The file name comes from the cartridge, so it is quoted for cmd.exe, which would
+                // otherwise take a character such as & in it as its own.
+                LaunchEmu(emuPath, "\"" + analysisResult.Item2 + "\"");
             }
         }
 
@@ -518,9 +528,10 @@ namespace WinSeediForms
         private void FsDriverCheck() {
             SelectQuery query = new SelectQuery("Win32_SystemDriver");
             query.Condition = "Name = 'dokan1'";
-            ManagementObjectSearcher searcher = new ManagementObjectSearcher(query);
-            ManagementObjectCollection queryCollection = searcher.Get();
-            SeediLog.i("FsDriver ct: " + queryCollection.Count);
+            using (ManagementObjectSearcher searcher = new ManagementObjectSearcher(query))
+            using (ManagementObjectCollection queryCollection = searcher.Get()) {
+                SeediLog.i("FsDriver ct: " + queryCollection.Count);
+            }
         }
     }
 }

@@ -1,6 +1,6 @@
 // Stand-in for sdparm, the drive tool, and for the optical drive it talks to (a device).
 // Takes the forms the program sends: "D: -a -l", "D: -s ICT=6000", "D: --page=po --defaults",
-// "D: --page=rw --defaults", "D: -command=speed=N", "D: --command=eject". Each drive's values
+// "D: --page=rw --defaults", "D: --command=speed=N", "D: --command=eject". Each drive's values
 // are kept in sdparm.state beside this file, so that -a -l prints them as last set, and each
 // call is written as a line to sdparm.log beside this file.
 using System;
@@ -53,7 +53,7 @@ class Sdparm
         else if (args.Length == 3 && args[2] == "--defaults" && args[1].StartsWith("--page=") && Pages.ContainsKey(args[1].Substring(7)))
             foreach (string field in Pages[args[1].Substring(7)])
                 state[field.Split('=')[0]] = field.Split('=')[1];
-        else if (args[1].StartsWith("-command=speed=") || args[1].StartsWith("--command=speed="))
+        else if (args[1].StartsWith("--command=speed="))
             state["speed"] = args[1].Split('=')[2];
         else if (args[1] == "--command=eject")
             Console.WriteLine("    " + drive + " ejected");

@@ -30,7 +30,7 @@ namespace WinSeediForms.Tests
             Ui.Find<TrackBar>(form, "ReadSpeedTrackBar").Value = 3;
             Ui.Call(form, "ReadSpeedTrackBar_MouseUp", null, null);
             Assert.AreEqual(8, Settings.Default.PreferredReadSpeed);
-            StringAssert.EndsWith("D: -command=speed=1416", File.ReadAllLines("sdparm.log").Last());
+            StringAssert.EndsWith("D: --command=speed=1416", File.ReadAllLines("sdparm.log").Last());
 
             ComboBox mount = Ui.Find<ComboBox>(form, "VirtualMountDriveComboBox");
             mount.SelectedItem = "Y:";

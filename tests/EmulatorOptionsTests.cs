@@ -1,3 +1,4 @@
+using System;
 using System.ComponentModel;
 using System.Diagnostics;
 using System.IO;
@@ -29,22 +30,37 @@ namespace WinSeediForms.Tests
             listener.Start();
             int port = ((IPEndPoint)listener.LocalEndpoint).Port;
             listener.Stop();
-            Process server = Process.Start(new ProcessStartInfo("python3", "-m http.server --bind 127.0.0.1 --directory " + served + " " + port) { UseShellExecute = false, RedirectStandardError = true });
-            try
+            Settings.Default["MednafenURL"] = Settings.Default["MameURL"] = "http://127.0.0.1:" + port + "/";
+            Action<Form> ok = f => f.Controls.OfType<Button>().Single(b => b.Text == "OK").PerformClick();
+            Func<bool> waiting = () => Application.OpenForms.OfType<WaitForm>().Any();
+            using (var form = new AutoLaunchOptionsForm())
             {
-                Settings.Default["MednafenURL"] = Settings.Default["MameURL"] = "http://127.0.0.1:" + port + "/";
-                Assert.IsTrue(Ui.Pump(() => { try { new TcpClient("127.0.0.1", port).Close(); return true; } catch (SocketException) { return false; } }));
-                var form = new AutoLaunchOptionsForm();
                 form.Show();
-                Ui.WhenOpen(f => f.GetType().Name == "MessageBoxForm", f => f.Controls.OfType<Button>().Single(b => b.Text == "OK").PerformClick());
+                Button autoSetup = Ui.Find<Button>(form, "EmulatorOptionsAutoSetupButton");
 
-                Ui.Find<Button>(form, "EmulatorOptionsAutoSetupButton").PerformClick();
-                form.Dispose();
-            }
-            finally
-            {
-                server.Kill();
-                server.WaitForExit();
+                // Nothing serves the port yet: the failure is told and the wait window closes.
+                bool told = false;
+                Ui.WhenOpen(f => f.GetType().Name == "MessageBoxForm", ok);
+                Ui.WhenOpen(f => f.Text == "Auto-Setup failed", f => { told = true; ok(f); });
+                autoSetup.PerformClick();
+                Assert.IsTrue(Ui.Pump(() => told && !waiting()));
+
+                Process server = Process.Start(new ProcessStartInfo("python3", "-m http.server --bind 127.0.0.1 --directory " + served + " " + port) { UseShellExecute = false, RedirectStandardError = true });
+                try
+                {
+                    Assert.IsTrue(Ui.Pump(() => { try { new TcpClient("127.0.0.1", port).Close(); return true; } catch (SocketException) { return false; } }));
+                    Ui.WhenOpen(f => f.GetType().Name == "MessageBoxForm", ok);
+
+                    autoSetup.PerformClick();
+                    // The set-up runs off the UI thread, under the wait window.
+                    Assert.IsTrue(waiting());
+                    Assert.IsTrue(Ui.Pump(() => !waiting()));
+                }
+                finally
+                {
+                    server.Kill();
+                    server.WaitForExit();
+                }
             }
 
             Assert.AreEqual("mame", File.ReadAllText(@"emulators\mame0201b_64bit.exe"));

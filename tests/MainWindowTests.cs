@@ -41,7 +41,7 @@ namespace WinSeediForms.Tests
             Assert.AreEqual("PlayStation", Status);
             Assert.AreEqual("D:", Ui.Find<Label>(form, "CurrentDriveLetterValue").Text);
             Assert.IsFalse(Mount.HasExited);
-            Assert.That(File.ReadAllText("sdparm.log"), Is.StringContaining("D: -command=speed=1416"));
+            Assert.That(File.ReadAllText("sdparm.log"), Is.StringContaining("D: --command=speed=1416"));
             TextBox log = Ui.Find<TextBox>(form, "LogTextBox");
             Assert.IsTrue(Ui.Pump(() => log.Text.Contains("FsDriver ct: 0")), log.Text);
             StringAssert.Contains("Seedi starting up", log.Text);
@@ -94,6 +94,8 @@ namespace WinSeediForms.Tests
 
             Assert.IsTrue(Ui.Pump(() => mount.HasExited && emulator.HasExited && !File.Exists(@"Z:\Game.bin")));
             Assert.AreEqual("Unknown", Status);
+            // Forgotten, so that the exit's teardown cannot reach their pids once reused.
+            Assert.IsTrue(Mount == null && Emulator == null);
 
             File.Move(Path.Combine("D:", "PlayStation"), Path.Combine("D:", "SegaSaturn"));
             DeviceChange(0x8000, 'D');
@@ -108,12 +110,14 @@ namespace WinSeediForms.Tests
         {
             Ui.Disc("PlayStation");
             Directory.CreateDirectory("D:/retrode");
-            File.WriteAllText("D:/retrode/game.sfc", "cartridge");
+            File.WriteAllText("D:/retrode/Tom&Jerry.sfc", "cartridge");
             AutoLaunchSettings.Default.SNESCommand = "cp SEEDICUE retrode.out";
             form = Ui.MainWindow();
 
             Ui.Call(form, "RetrodeLaunch", "D:/retrode");
 
+            // Quoted, so that cmd.exe takes the & as part of the name.
+            StringAssert.Contains("\"D:/retrode/Tom&Jerry.sfc\"", Emulator.StartInfo.Arguments);
             Assert.IsTrue(Ui.Pump(() => File.Exists("retrode.out")));
             Assert.AreEqual("cartridge", File.ReadAllText("retrode.out"));
         }
