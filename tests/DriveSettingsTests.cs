@@ -34,7 +34,10 @@ namespace WinSeediForms.Tests
 
             ComboBox mount = Ui.Find<ComboBox>(form, "VirtualMountDriveComboBox");
             mount.SelectedItem = "Y:";
+            // As the next start reads them: the choice, and the drive left at its default.
+            Settings.Default.Reload();
             Assert.AreEqual("Y:", Settings.Default.MountingDriveLetter);
+            Assert.AreEqual("D:", Settings.Default.PhysicalDriveLetter);
             form.Dispose();
         }
 
