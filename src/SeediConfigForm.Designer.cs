@@ -169,7 +169,7 @@ namespace WinSeediForms
             this.MaximizeBox = false;
             this.Name = "SeediConfigForm";
             this.Load += new System.EventHandler(this.SeediConfigForm_Load);
-            this.Resize += new System.EventHandler(this.Form1_Resize);
+            this.Resize += new System.EventHandler(this.SeediConfigForm_Resize);
             this.contextMenuStrip1.ResumeLayout(false);
             this.tableLayoutPanel1.ResumeLayout(false);
             this.tableLayoutPanel1.PerformLayout();

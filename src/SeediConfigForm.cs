@@ -119,28 +119,27 @@ namespace WinSeediForms
 		protected override void WndProc(ref Message m)  
         {  
             base.WndProc(ref m);  
-            int wp = m.Msg;  
-            if (wp == WM_DEVICECHANGE)  
+            if (m.Msg == WM_DEVICECHANGE)  
             {  
-                wp = (int)m.WParam;  
-                if (wp == DBT_DEVICEARRIVAL || wp == DBT_DEVICEREMOVECOMPLETE)  
+                int eventType = (int)m.WParam;  
+                if (eventType == DBT_DEVICEARRIVAL || eventType == DBT_DEVICEREMOVECOMPLETE)  
                 {  
                     // Offset 4 in the DEV_BROADCAST_HDR is dbch_devicetype, read before
                     // marshalling the full struct so only volume broadcasts get treated as a
                     // DevBroadcastVolume.
-                    int tmp = Marshal.ReadInt32(m.LParam, 4);  
-                    if (tmp == DBT_DEVTYP_VOLUME)  
+                    int deviceType = Marshal.ReadInt32(m.LParam, 4);  
+                    if (deviceType == DBT_DEVTYP_VOLUME)  
                     {  
-                        UsbDriveDetector.DevBroadcastVolume blah = (UsbDriveDetector.DevBroadcastVolume)Marshal.PtrToStructure(m.LParam, typeof(UsbDriveDetector.DevBroadcastVolume));  
-                        char driveLetter = FirstDriveFromMask(blah.Mask);  
-                        SeediLog.d((int)m.WParam == DBT_DEVICEARRIVAL ? "Device Arrived: " + driveLetter : "Device Removed: " + driveLetter);  
+                        UsbDriveDetector.DevBroadcastVolume volume = (UsbDriveDetector.DevBroadcastVolume)Marshal.PtrToStructure(m.LParam, typeof(UsbDriveDetector.DevBroadcastVolume));  
+                        char driveLetter = FirstDriveFromMask(volume.Mask);  
+                        SeediLog.d(eventType == DBT_DEVICEARRIVAL ? "Device Arrived: " + driveLetter : "Device Removed: " + driveLetter);  
 
                         // Only the first character of the stored drive setting is compared, so a
                         // value like "D:" matches the letter D.
                         if(Settings.Default.PhysicalDriveLetter[0] == driveLetter) {
                             SeediLog.d("this is the user physical drive");
                             UpdateUiForCurrentDrive(Settings.Default.PhysicalDriveLetter); // don't wait for mount                            
-                            if((int)m.WParam == DBT_DEVICEARRIVAL) {
+                            if(eventType == DBT_DEVICEARRIVAL) {
                                 SeediLog.d("DBT_DEVICEARRIVAL - going to mount and do stuff");
                                 ApplyUserDriveSettings();
                                 // Mounting and analysis run synchronously on the UI thread here,
@@ -153,14 +152,14 @@ namespace WinSeediForms
                                         LaunchEmu(emulatorPath, Settings.Default.MountingDriveLetter + GetImageNameForSystem(CurrentGameType));
                                     }
                                 }
-                            } else if((int)m.WParam == DBT_DEVICEREMOVECOMPLETE) {
+                            } else if(eventType == DBT_DEVICEREMOVECOMPLETE) {
                                 SeediLog.d("DBT_DEVICEREMOVECOMPLETE - going to tear down");
                                 SeediTearDown();
                                 UpdateUiForGameTypeAndRegion(GameTypes.Unknown, GameRegions.Unknown);
                             }
                         } else {
                             // not the user physical drive but it might be a RETRODE
-                            if((int)m.WParam == DBT_DEVICEARRIVAL) {
+                            if(eventType == DBT_DEVICEARRIVAL) {
                                 string potentialRetrodePath = RetrodeScan();
                                 // RetrodeScan returns the first labelled drive, which may not be
                                 // the one that just arrived. A launch only happens when that
@@ -380,12 +379,12 @@ namespace WinSeediForms
         }
 
         private void ConfigureSeediToolStripMenuItem_Click(object sender, EventArgs e) {
-            // Mono's Show() re-applies the minimised state, and Form1_Resize would hide the
-            // window again, so it is left out until the window is Normal.
-            Resize -= Form1_Resize;
+            // Mono's Show() re-applies the minimised state, and SeediConfigForm_Resize would hide
+            // the window again, so it is left out until the window is Normal.
+            Resize -= SeediConfigForm_Resize;
             Show();
             WindowState = FormWindowState.Normal;
-            Resize += Form1_Resize;
+            Resize += SeediConfigForm_Resize;
         }
 
         private void ExitSeediToolStripMenuItem_Click(object sender, EventArgs e) {
@@ -393,26 +392,26 @@ namespace WinSeediForms
         }
 
         private void DriveSettingsButton_Click(object sender, EventArgs e) {
-            var f2 = new DriveSettingsForm();
-            f2.ShowDialog();
+            var driveSettingsForm = new DriveSettingsForm();
+            driveSettingsForm.ShowDialog();
         }
 
         /// <summary>
         /// Minimizing hides the window, so it is brought back only from the tray icon or its menu.
         /// </summary>
-        private void Form1_Resize(object sender, EventArgs e) {
+        private void SeediConfigForm_Resize(object sender, EventArgs e) {
             if (WindowState == FormWindowState.Minimized) {
                 this.Hide();
             }
         }
 
         private void notifyIcon_MouseDoubleClick(object sender, MouseEventArgs e) {
-            // Mono's Show() re-applies the minimised state, and Form1_Resize would hide the
-            // window again, so it is left out until the window is Normal.
-            Resize -= Form1_Resize;
+            // Mono's Show() re-applies the minimised state, and SeediConfigForm_Resize would hide
+            // the window again, so it is left out until the window is Normal.
+            Resize -= SeediConfigForm_Resize;
             Show();
             WindowState = FormWindowState.Normal;
-            Resize += Form1_Resize;
+            Resize += SeediConfigForm_Resize;
         }
 
         private void OnApplicationExit(object sender, EventArgs e) {
@@ -424,8 +423,8 @@ namespace WinSeediForms
         }
 
         private void AutoLaunchOptionsButton_Click(object sender, EventArgs e) {
-            var f2 = new AutoLaunchOptionsForm();
-            f2.ShowDialog();
+            var autoLaunchOptionsForm = new AutoLaunchOptionsForm();
+            autoLaunchOptionsForm.ShowDialog();
             // The lookups are rebuilt from settings after the dialog closes. Add would throw on
             // duplicate keys if they were not cleared first.
             EmulatorPathLookup.Clear();
@@ -466,7 +465,7 @@ namespace WinSeediForms
                     if(pathOverride != null && pathOverride.Length > 0) {
                         path = pathOverride;
                     }
-                } catch (Exception e) {
+                } catch (Exception) {
                     // no override setup or .Net err?
                 }
             }
@@ -520,7 +519,7 @@ namespace WinSeediForms
         private string safeGetVolumeLabel(DriveInfo driveInfo) {
             try {
                 return driveInfo.VolumeLabel;
-            } catch(Exception e) {
+            } catch(Exception) {
                 return "";
             }
         }
