@@ -10,17 +10,17 @@ namespace WinSeediForms {
         private const string mednafenFileName64 = "mednafen-1.21.3-win64";
         private const string mednafenFileName32 = "mednafen-1.21.3-win32";
         public static string mednafenFileName =
-          Environment.Is64BitOperatingSystem ? "mednafen-1.21.3-win64" : "mednafen-1.21.3-win32";
+          Environment.Is64BitOperatingSystem ? mednafenFileName64 : mednafenFileName32;
         private const string mednafenFileExt = ".zip";
         private const string mednafenProgramExe = "mednafen.exe";
 
         private const string mameFileName64 = "mame0201b_64bit";
         private const string mameFileName32 = "mame0201b_32bit";
-        public static string mameFileName = Environment.Is64BitOperatingSystem ? "mame0201b_64bit" : "mame0201b_32bit";
+        public static string mameFileName = Environment.Is64BitOperatingSystem ? mameFileName64 : mameFileName32;
         private const string mameFileExt = ".exe";
         private const string mameProgramExe64 = "mame64.exe";
         private const string mameProgramExe32 = "mame.exe";
-        private static string mameProgramExe = Environment.Is64BitOperatingSystem ? "mame64.exe" : "mame.exe";
+        private static string mameProgramExe = Environment.Is64BitOperatingSystem ? mameProgramExe64 : mameProgramExe32;
 
         public void Download() {
             Directory.CreateDirectory(emulatorsDir);
@@ -54,23 +54,23 @@ namespace WinSeediForms {
 
         public void SetEmulatorPaths() {
             Properties.AutoLaunchSettings.Default.PlayStationCommand =
-              emulatorsDir + mednafenFileName + "\\mednafen.exe";
+              emulatorsDir + mednafenFileName + "\\" + mednafenProgramExe;
             Properties.AutoLaunchSettings.Default.TG16Command =
-              emulatorsDir + mednafenFileName + "\\mednafen.exe";
+              emulatorsDir + mednafenFileName + "\\" + mednafenProgramExe;
             Properties.AutoLaunchSettings.Default.SaturnCommand =
-              emulatorsDir + mednafenFileName + "\\mednafen.exe";
+              emulatorsDir + mednafenFileName + "\\" + mednafenProgramExe;
             Properties.AutoLaunchSettings.Default.PCFXCommand =
-              emulatorsDir + mednafenFileName + "\\mednafen.exe";
-            Properties.AutoLaunchSettings.Default.NeoGeoCDCommand = emulatorsDir + mameFileName + "\\" + mameProgramExe + " neocdz -rompath emulators\\" + mameFileName + "\\roms -cdrm";
-            Properties.AutoLaunchSettings.Default.PhilipsCDiCommand = emulatorsDir + mameFileName + "\\" + mameProgramExe + " cdimono1 -rompath emulators\\" + mameFileName + "\\roms -cdrm";
-            Properties.AutoLaunchSettings.Default.SegaCDCommand = emulatorsDir + mameFileName + "\\" + mameProgramExe + " segacd -rompath emulators\\" + mameFileName + "\\roms -cdrm";
-            Properties.AutoLaunchSettings.Default.MegaCD_E_RegionOverrideCommand = emulatorsDir + mameFileName + "\\" + mameProgramExe + " megacd -rompath emulators\\" + mameFileName + "\\roms -cdrm";
-            Properties.AutoLaunchSettings.Default.MegaCD_J_RegionOverrideCommand = emulatorsDir + mameFileName + "\\" + mameProgramExe + " megacdj -rompath emulators\\" + mameFileName + "\\roms -cdrm";
+              emulatorsDir + mednafenFileName + "\\" + mednafenProgramExe;
+            Properties.AutoLaunchSettings.Default.NeoGeoCDCommand = emulatorsDir + mameFileName + "\\" + mameProgramExe + " neocdz -rompath " + emulatorsDir + mameFileName + "\\roms -cdrm";
+            Properties.AutoLaunchSettings.Default.PhilipsCDiCommand = emulatorsDir + mameFileName + "\\" + mameProgramExe + " cdimono1 -rompath " + emulatorsDir + mameFileName + "\\roms -cdrm";
+            Properties.AutoLaunchSettings.Default.SegaCDCommand = emulatorsDir + mameFileName + "\\" + mameProgramExe + " segacd -rompath " + emulatorsDir + mameFileName + "\\roms -cdrm";
+            Properties.AutoLaunchSettings.Default.MegaCD_E_RegionOverrideCommand = emulatorsDir + mameFileName + "\\" + mameProgramExe + " megacd -rompath " + emulatorsDir + mameFileName + "\\roms -cdrm";
+            Properties.AutoLaunchSettings.Default.MegaCD_J_RegionOverrideCommand = emulatorsDir + mameFileName + "\\" + mameProgramExe + " megacdj -rompath " + emulatorsDir + mameFileName + "\\roms -cdrm";
 
             Properties.AutoLaunchSettings.Default.SNESCommand =
-              emulatorsDir + mednafenFileName + "\\mednafen.exe";
+              emulatorsDir + mednafenFileName + "\\" + mednafenProgramExe;
             Properties.AutoLaunchSettings.Default.GenesisCommand =
-              emulatorsDir + mednafenFileName + "\\mednafen.exe";
+              emulatorsDir + mednafenFileName + "\\" + mednafenProgramExe;
 
             Properties.AutoLaunchSettings.Default.Save();
         }
