@@ -33,7 +33,7 @@ namespace WinSeediForms
             foreach (var drive in DriveInfo.GetDrives())
             {
                 // strip off ':' & '\' from name
-                var index = drive.Name[0] - 65;
+                var index = drive.Name[0] - 'A';
                 // A mount point such as "/" names no drive letter.
                 if (index < 0 || index >= unusedLetters.Length) continue;
                 unusedLetters[index] = true;
@@ -46,7 +46,7 @@ namespace WinSeediForms
             {
                 if (!unusedLetters[i])
                 {
-                    VirtualMountDriveComboBox.Items.Add((char)(i + 65) + ":");
+                    VirtualMountDriveComboBox.Items.Add((char)(i + 'A') + ":");
                 }
             }
 
