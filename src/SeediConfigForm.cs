@@ -211,15 +211,17 @@ namespace WinSeediForms
         /// </summary>
         private void SeediTearDown() {
             if(SeedifsProcess != null) {                
-                int seedifsPid = SeedifsProcess.Id;
-                Task.Factory.StartNew(() => KillProcessAndChildren(seedifsPid));
-                SeedifsProcess = null;
+                KillAndForget(ref SeedifsProcess);
             }
             if(EmulatorProcess != null) {
-                int emulatorPid = EmulatorProcess.Id;
-                Task.Factory.StartNew(() => KillProcessAndChildren(emulatorPid));
-                EmulatorProcess = null;
+                KillAndForget(ref EmulatorProcess);
             }
+        }
+
+        private void KillAndForget(ref Process process) {
+            int pid = process.Id;
+            Task.Factory.StartNew(() => KillProcessAndChildren(pid));
+            process = null;
         }
 
         private void UpdateUiForGameTypeAndRegion(GameTypes gameType, GameRegions gameRegion) {            
@@ -308,9 +310,7 @@ namespace WinSeediForms
                 // With NOSEEDICUE the emulator gets no image path, so the mount process is killed
                 // right after launch, and forgotten as in SeediTearDown.
                 if (SeedifsProcess != null) { // if we want to skip the cue, we know we don't need the seeditd anymore                
-                    int seedifsPid = SeedifsProcess.Id;
-                    Task.Factory.StartNew(() => KillProcessAndChildren(seedifsPid));
-                    SeedifsProcess = null;
+                    KillAndForget(ref SeedifsProcess);
                 }
             } else if(emuPath.Contains("SEEDICUE")) {
                 // SEEDICUE marks where the image path goes, e.g. "emu.exe -cd SEEDICUE" with
